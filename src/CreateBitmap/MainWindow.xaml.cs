@@ -48,8 +48,12 @@ namespace CreateBitmap {
 		}
 		private void bnSave_Click(object sender, RoutedEventArgs e) {
 			UInt32 width, height;
-			if (!UInt32.TryParse(tInputWidth.Text, out width) || !UInt32.TryParse(tInputHeight.Text, out height)) {
-				Basis.ErrorMsg("Breite und Höhe müssen Zahlen sein", "Bitmap speichern");
+			if (!UInt32.TryParse(tInputWidth.Text, out width)) {
+				Basis.ErrorMsg("Die Breite ist keine Zahl", "Bitmap speichern");
+				return;
+			}
+			if (!UInt32.TryParse(tInputHeight.Text, out height)) {
+				Basis.ErrorMsg("Die Höhe ist keine Zahl", "Bitmap speichern");
 				return;
 			}
 			string[] rows = tInputPixels.Text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using CreateBitmap;
 using Xunit;
 namespace CreateBitmap.Tests {
 	public class CMiddlewareTests {
