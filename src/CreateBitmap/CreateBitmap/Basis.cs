@@ -205,7 +205,7 @@ namespace CreateBitmap {
 				if (rk == null) {
 					return false;
 				}
-				rk.SetValue(KeyName, Value, RegistryValueKind.DWord);
+				rk.SetValue(KeyName, Value.ToString(), RegistryValueKind.String);
 				return true;
 			} //end of try
 			catch (Exception ex) {
