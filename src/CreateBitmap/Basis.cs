@@ -120,7 +120,7 @@ namespace CreateBitmap {
 
 		public static UInt64 ReadRegULong(string root, string KeyName) {
 			string s;
-			UInt64 uiIstZeit = 0;
+			UInt64 rc = 0;
 			try {
 				// Das Laden der Registrierungseinteragen sollen im ...\CurrentUser Pfad stehen
 				RegistryKey regkey = Registry.CurrentUser.OpenSubKey(root);
@@ -128,12 +128,12 @@ namespace CreateBitmap {
 					return 0;
 				}
 				if (regkey.GetValue(KeyName) == null)
-					uiIstZeit = 0;
+					rc = 0;
 				else {
 					s = regkey.GetValue(KeyName).ToString();
-					uiIstZeit = Convert.ToUInt64(s);
+					rc = Convert.ToUInt64(s);
 				}
-				return uiIstZeit;
+				return rc;
 			} //end of try
 			catch (Exception ex) {
 				ErrorMsg(ex.ToString(), "Reading registry double" + KeyName.ToUpper());
@@ -142,7 +142,7 @@ namespace CreateBitmap {
 		}
 		public static double ReadRegDouble(string root, string KeyName) {
 			string s;
-			double dIstZeit = 0;
+			double rc = 0;
 			try {
 				// Das Laden der Registrierungseinteragen sollen im ...\CurrentUser Pfad stehen
 				RegistryKey regkey = Registry.CurrentUser.OpenSubKey(root);
@@ -150,12 +150,12 @@ namespace CreateBitmap {
 					return 0;
 				}
 				if (regkey.GetValue(KeyName) == null)
-					dIstZeit = 0;
+					rc = 0;
 				else {
 					s = regkey.GetValue(KeyName).ToString();
-					dIstZeit = Convert.ToDouble(s);
+					rc = Convert.ToDouble(s);
 				}
-				return dIstZeit;
+				return rc;
 			} //end of try
 			catch (Exception ex) {
 				ErrorMsg(ex.ToString(), "Reading registry double" + KeyName.ToUpper());

@@ -11,8 +11,8 @@ namespace CreateBitmap {
 		private UInt32 biSizeIm = 0;
 		private UInt32 biXPixels_m = 0;
 		private UInt32 biYPixels_m = 0;
-		private UInt32 bytes_per_Row1 = 0;
-		private UInt32 bytes_per_Row2 = 0;
+		private UInt32 bytes_per_Row = 0;
+		private UInt32 bytes_per_Row_padded = 0;
 		private UInt16 colordepth = 0;
 		public CHeader header = new CHeader();
 		private UInt32 infoBlock_size = 0;
@@ -43,16 +43,16 @@ namespace CreateBitmap {
 			UInt32 iAnz = (UInt32)(2 << iPower);
 			header.BOffs = (UInt32)(53 + (iAnz << 2) + 1);
 			UInt32 iBits = pixelwidth * colordepth;
-			bytes_per_Row1 = iBits >> 3;
+			bytes_per_Row = iBits >> 3;
 			if (iBits % 8 != 0)
-				bytes_per_Row1++;
-			rest = bytes_per_Row1 % 4;
+				bytes_per_Row++;
+			rest = bytes_per_Row % 4;
 			if (rest != 0) {
 				rest = 4 - rest;
-				bytes_per_Row2 = bytes_per_Row1 + rest;
+				bytes_per_Row_padded = bytes_per_Row + rest;
 			} else
-				bytes_per_Row2 = bytes_per_Row1;
-			biSizeIm = bytes_per_Row2 * Pixelheight;
+				bytes_per_Row_padded = bytes_per_Row;
+			biSizeIm = bytes_per_Row_padded * Pixelheight;
 			header.Filesize = header.BOffs + biSizeIm;
 		}
 		public UInt32 BiColorImp {

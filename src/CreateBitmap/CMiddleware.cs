@@ -50,16 +50,16 @@ namespace CreateBitmap {
 		}
 		public void createBitmapByteliste() {
 			// Hier müssen die bits auf 8 Bits umgerechnet werden und mit Destuffing auf volle Vierzeiger erweitert werden
-			UInt32 bbb = bitmap.Pixelwidth * bitmap.Colordepth;
-			UInt32 b = (UInt32)(bbb >> 3);
-			if (bbb % 8 != 0)
+			UInt32 iBits = bitmap.Pixelwidth * bitmap.Colordepth;
+			UInt32 b = (UInt32)(iBits >> 3);
+			if (iBits % 8 != 0)
 				b++;
 			UInt32 rest = 0;
 			UInt32 iRest = b % 4;
 			if (iRest != 0) {
 				rest = (UInt32)(4 - iRest);
 			}
-			byte pixel = 0;
+			byte pixelsPerByte = 0;
 			bitmap.byteliste.Clear();
 			int tmpPixel = 0;
 			int tmpSetPixel= 0;
@@ -67,14 +67,14 @@ namespace CreateBitmap {
 			int count = 0;
 			switch (bitmap.Colordepth) {
 				case 1: {
-						pixel = 8;
+						pixelsPerByte = 8;
 						tmpPixel = 0;
 						tmpSetPixel = 0;
 						foreach (byte bits in pixelliste) {
 							tmpPixel++;
-							tmpSetPixel |= (bits << (pixel-tmpPixel));
+							tmpSetPixel |= (bits << (pixelsPerByte-tmpPixel));
 							pixelinRow++;
-							if (tmpPixel == pixel) {
+							if (tmpPixel == pixelsPerByte) {
 								bitmap.byteliste.Add((byte)tmpSetPixel);
 								count++;
 								tmpPixel = 0;
@@ -97,7 +97,7 @@ namespace CreateBitmap {
 						break;
 					}
 				case 4: {
-						pixel = 2;
+						pixelsPerByte = 2;
 						tmpPixel = 0;
 						tmpSetPixel = 0;
 						foreach (byte bits in pixelliste) {
