@@ -41,7 +41,7 @@ namespace CreateBitmap {
 		private void calcData() {
 			int iPower = colordepth - 1;
 			UInt32 iAnz = (UInt32)(2 << iPower);
-			header.BOffs = (UInt32)(53 + (iAnz << 2) + 1);
+			header.BOffs = 14 + 40 + (iAnz << 2);
 			UInt32 iBits = pixelwidth * colordepth;
 			bytes_per_Row = iBits >> 3;
 			if (iBits % 8 != 0)

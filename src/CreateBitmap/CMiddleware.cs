@@ -51,13 +51,13 @@ namespace CreateBitmap {
 		public void createBitmapByteliste() {
 			// Hier müssen die bits auf 8 Bits umgerechnet werden und mit Destuffing auf volle Vierzeiger erweitert werden
 			UInt32 iBits = bitmap.Pixelwidth * bitmap.Colordepth;
-			UInt32 b = (UInt32)(iBits >> 3);
+			UInt32 b = iBits >> 3;
 			if (iBits % 8 != 0)
 				b++;
 			UInt32 rest = 0;
 			UInt32 iRest = b % 4;
 			if (iRest != 0) {
-				rest = (UInt32)(4 - iRest);
+				rest = 4 - iRest;
 			}
 			byte pixelsPerByte = 0;
 			bitmap.byteliste.Clear();
